@@ -1,0 +1,10 @@
+public enum HexagonType
+{
+	Normal,
+	Freeze,
+	Crawl,
+	Force_direction,
+	Trap,
+	_1sectrap,
+	Candy
+}

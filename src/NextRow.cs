@@ -1,0 +1,5 @@
+public enum NextRow
+{
+	Even,
+	Odd
+}

@@ -1,0 +1,38 @@
+// Loads the example's Main scene and plays it the way the terminal does: taps by OnClick, time by frames.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+	public static GamePlayManager Start()
+	{
+		Messenger.Cleanup();
+		PlayerPrefs.DeleteAll();
+		Time.timeScale = 1;
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		return Load();
+	}
+
+	// Loads Main again with the prefs kept, as ReloadScene does.
+	public static GamePlayManager Load()
+	{
+		Host.Scenes["Main"] = MainScene.Build;
+		Host.Load("Main");
+		Host.Frame(1f / 60f);
+		return GamePlayManager.GetInstance();
+	}
+
+	public static GameObject Hexagon(this GamePlayManager game, int row, int column)
+	{
+		return game.Row_Even.Concat(game.Row_Odd).First(r => r.GetComponent<RowSetting>().row == row).GetComponent<RowSetting>().hexagons[column];
+	}
+
+	public static void Tap(this GamePlayManager game, int row, int column)
+	{
+		game.Hexagon(row, column).SendMessage("OnClick");
+		Host.Run(0.4f);
+	}
+}
