@@ -98,7 +98,8 @@ public static class MainScene
 		game.Player = Add("Player", game.Game, 0, -240);
 		game.Player.AddComponent<BoxCollider>().size = new Vector3(40, 40, 1);
 		game.Player.AddComponent<Rigidbody>();
-		Tween<TweenPosition>(game.Player, 0.3f);
+		TweenPosition hop = Tween<TweenPosition>(game.Player, 0.3f);
+		hop.from = hop.to = game.Player.transform.localPosition;
 		Tween<TweenAlpha>(game.Player, 0.3f).from = 0f;
 		game.Frog = Add("Frog", game.Player, 0, 0);
 		game.Frog.AddComponent<UISprite>().spriteName = "jump1";

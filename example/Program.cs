@@ -41,7 +41,7 @@ public static class Program
 			else if (words[0] == "press" && words.Length == 2)
 			{
 				game.gameObject.SendMessage(words[1]);
-				Host.Frame(1f / 60f);
+				Host.Run(0.1f);
 			}
 			else
 			{

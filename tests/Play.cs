@@ -9,7 +9,6 @@ static class Play
 {
 	public static GamePlayManager Start()
 	{
-		Messenger.Cleanup();
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -19,6 +18,7 @@ static class Play
 	// Loads Main again with the prefs kept, as ReloadScene does.
 	public static GamePlayManager Load()
 	{
+		Messenger.Cleanup();
 		Host.Scenes["Main"] = MainScene.Build;
 		Host.Load("Main");
 		Host.Frame(1f / 60f);
