@@ -923,6 +923,7 @@ public class GamePlayManager : MonoBehaviour
 					Bubble.SetActive(false);
 				}
 				forcedirection = 0;
+				LastHexagon = targetobject;
 				// A target within 240 units of the current hexagon is an adjacent hop and plays
 				// the climb animation. Longer hops of more than 400 units play the jump animation
 				// instead.
@@ -1191,10 +1192,6 @@ public class GamePlayManager : MonoBehaviour
 		}
 		if (!losed) {
 			collidelist.Clear ();
-		}
-		if(canmove)
-		{
-			LastHexagon = targetobject;
 		}
 		// Hexagon names are column indices, and 4 to 6 form the centre band. Landing outside that
 		// band shifts the left counter by the distance from the band.

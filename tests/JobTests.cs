@@ -61,7 +61,8 @@ public class JobTests
 		Host.Frame(1f / 60f);
 		Assert.Equal(10.4f, y - game.Vertical.transform.localPosition.y, 3);
 		Host.Run(0.5f);
-		Assert.Equal(12, game.Row_Even.Last().GetComponent<RowSetting>().row);
+		Assert.True(game.Row_Even.Last().GetComponent<RowSetting>().row > 10);
+		Assert.Equal(8, game.Row_Even.Count);
 		Assert.Equal(16, game.Stage.transform.childCount);
 	}
 

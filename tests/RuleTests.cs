@@ -28,6 +28,7 @@ public class RuleTests
 		game.Tap(1, 5);
 		game.Tap(2, 5);
 		Assert.Same(game.Hexagon(1, 5), game.currentobj);
+		Assert.Same(game.Hexagon(1, 5), game.LastHexagon);
 		game.Tap(1, 4);
 		Assert.Same(game.Hexagon(1, 4), game.currentobj);
 	}
