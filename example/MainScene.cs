@@ -1,6 +1,5 @@
 // The host's part: builds the Main scene the way the editor had it filled in (the scene file is not in this project).
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class MainScene
@@ -75,10 +74,11 @@ public static class MainScene
 		for (int i = 0; i < 12; i++)
 		{
 			// Index 0 holds the greys that Start uses; the others are the palettes picked every 50 points.
-			float r = i == 0 ? 0.92f : 0.6f + 0.35f * MathF.Sin(i), g = i == 0 ? 0.92f : 0.6f + 0.35f * MathF.Sin(i + 2), b = i == 0 ? 0.92f : 0.6f + 0.35f * MathF.Sin(i + 4);
-			game.LightColor.Add(new Color(r, g, b));
-			game.DarkColor.Add(new Color(r * 0.76f, g * 0.76f, b * 0.76f));
-			game.BottomColor.Add(new Color(r * 0.5f, g * 0.5f, b * 0.5f));
+			Color light = i == 0 ? new Color(235f / 255f, 235f / 255f, 235f / 255f) : new Color(0.6f + 0.35f * MathF.Sin(i), 0.6f + 0.35f * MathF.Sin(i + 2), 0.6f + 0.35f * MathF.Sin(i + 4));
+			float dark = i == 0 ? 179f / 235f : 0.76f;
+			game.LightColor.Add(light);
+			game.DarkColor.Add(new Color(light.r * dark, light.g * dark, light.b * dark));
+			game.BottomColor.Add(new Color(light.r * 0.5f, light.g * 0.5f, light.b * 0.5f));
 		}
 		for (int i = 1; i <= 3; i++)
 		{
