@@ -27,13 +27,13 @@ public static class Program
 			GamePlayManager game = GamePlayManager.GetInstance();
 			if (words[0] == "tap" && words.Length == 3 && int.TryParse(words[1], out int row) && int.TryParse(words[2], out int column) && column >= 0 && column <= 10)
 			{
-				GameObject target = game.Row_Even.Concat(game.Row_Odd).FirstOrDefault(r => r.GetComponent<RowSetting>().row == row);
+				GameObject target = Hexagon(game, row, column);
 				if (target == null)
 				{
 					Console.WriteLine("No row " + row + " on the board.");
 					continue;
 				}
-				target.GetComponent<RowSetting>().hexagons[column].SendMessage("OnClick");
+				target.SendMessage("OnClick");
 				Host.Run(0.4f);
 			}
 			else if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
@@ -55,6 +55,13 @@ public static class Program
 			}
 			Print();
 		}
+	}
+
+	// The hexagon in that column of the live row with that number, or null.
+	public static GameObject Hexagon(GamePlayManager game, int row, int column)
+	{
+		GameObject target = game.Row_Even.Concat(game.Row_Odd).FirstOrDefault(r => r.GetComponent<RowSetting>().row == row);
+		return target == null ? null : target.GetComponent<RowSetting>().hexagons[column];
 	}
 
 	static string Cell(GameObject obj)

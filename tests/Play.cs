@@ -1,5 +1,4 @@
 // Loads the example's Main scene and plays it the way the terminal does: taps by OnClick, time by frames.
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -27,7 +26,7 @@ static class Play
 
 	public static GameObject Hexagon(this GamePlayManager game, int row, int column)
 	{
-		return game.Row_Even.Concat(game.Row_Odd).First(r => r.GetComponent<RowSetting>().row == row).GetComponent<RowSetting>().hexagons[column];
+		return Program.Hexagon(game, row, column);
 	}
 
 	public static void Tap(this GamePlayManager game, int row, int column)
