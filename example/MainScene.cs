@@ -90,6 +90,7 @@ public static class MainScene
 		Tween<TweenPosition>(game.Vertical, 5.5f);
 		game.Game = Add("Game", game.Vertical, 0, 0);
 		Tween<TweenPosition>(game.Game, 0.3f);
+		// Start and CheckScore take every child of Stage for a row, so the Player stands beside it in Game's space.
 		game.Stage = game.stage = Add("Stage", game.Game, 0, 0);
 		game.row0 = Row("row0", prefabs, true, -1);
 		game.row1 = Row("row1", prefabs, false, 6);
