@@ -425,9 +425,9 @@ public class GamePlayManager : MonoBehaviour
 				// The fallback takes the top row of the same list, but it is removed from that
 				// list only when the pool is empty.
 				GameObject temprow = Row_Even[Row_Even.Count - 1];
-				if (Row_pool.Count > 0)
+				if (Row_pool_Even.Count > 0)
 				{
-					temprow = Row_pool[0];
+					temprow = Row_pool_Even[0];
 				}
 				else
 				{
@@ -436,9 +436,9 @@ public class GamePlayManager : MonoBehaviour
 						Row_Even.Remove(temprow);
 					}
 				}
-				if (Row_pool.Contains(temprow))
+				if (Row_pool_Even.Contains(temprow))
 				{
-					Row_pool.Remove(temprow);
+					Row_pool_Even.Remove(temprow);
 				}
 
 				GameObject target = Row_Even[0].gameObject;
@@ -1032,7 +1032,7 @@ public class GamePlayManager : MonoBehaviour
 				evenposition++;
 			}
 		}
-		else if (changeY != 0 && changeX < 0 && changeX % -108 < 3)
+		else if (changeY != 0 && changeX < 0 && changeX % -108 > -3)
 		{
 			changeX /= -108;
 			for (int i = 0; i < changeX; i++)
@@ -1133,6 +1133,10 @@ public class GamePlayManager : MonoBehaviour
 		// Every hexagon the ray crosses is added here through Collide. The list is cleared on each
 		// early exit and after evaluation unless the player has already lost.
 		collidelist.Sort(SortByDistance);
+		if (collidelist.Count == 0) {
+			canmove = false;
+			yield break;
+		}
 		// Sorted ascending by ray distance, so the last entry is the farthest hexagon hit; the
 		// move is allowed only when that farthest hit is the tapped target.
 		if (collidelist [collidelist.Count - 1].gameobject != targetobject) {
@@ -1263,8 +1267,8 @@ public class GamePlayManager : MonoBehaviour
 			}
 			else
 			{
-				// The race best is compared against score but stores timescore.
-				if (score > PlayerPrefs.GetFloat("Race_BestScore"))
+				// The race best is the shortest time.
+				if (timescore < PlayerPrefs.GetFloat("Race_BestScore"))
 				{
 					PlayerPrefs.SetFloat("Race_BestScore", timescore);
 				}

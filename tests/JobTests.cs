@@ -18,6 +18,9 @@ public class JobTests
 		game.Tap(2, 6);
 		Assert.Equal(new Vector3(217, 132, 0), game.Player.transform.localPosition);
 		Assert.Equal(-30f, game.Frog.transform.eulerAngles.z);
+		game.Hexagon(2, 6).SendMessage("OnClick");
+		Assert.Equal(new Color(1f, 0.3f, 0.3f), game.Hexagon(2, 6).GetComponent<UISprite>().color);
+		Host.Run(0.4f);
 		game.Hexagon(3, 6).SendMessage("OnClick");
 		Assert.Equal(new Color(1f, 0.3f, 0.3f), game.Hexagon(3, 6).GetComponent<UISprite>().color);
 		Host.Run(0.4f);
@@ -111,7 +114,12 @@ public class JobTests
 		PlayerPrefs.SetInt("Candy", 30);
 		float y = game.Vertical.transform.localPosition.y;
 		int lowest = game.Row_Even[0].GetComponent<RowSetting>().row;
+		GameObject pooled = game.Row_Odd[0];
+		game.gameObject.SendMessage("Row_Odd_Remove", pooled);
+		game.gameObject.SendMessage("Row_Pool_Add", pooled);
 		game.gameObject.SendMessage("Revive");
+		Assert.All(game.Row_Even, row => Assert.True(row.GetComponent<RowSetting>().even));
+		Assert.Contains(pooled, game.Row_Odd);
 		Assert.Equal(5, PlayerPrefs.GetInt("Candy"));
 		Assert.False(game.EndUI.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
