@@ -9,11 +9,17 @@ public static class Program
 	const string Help = "commands: tap ROW COLUMN | wait SECONDS | press NAME (Revive, ShowAdPlacement, Restart, ReloadScene, Rated, Later, Never) | quit\n"
 		+ "hexagons: . open, # raised, Fz freeze, Cr crawl, F<angle> forced heading, X trap, X1 1-second trap, $ candy; [ ] the frog";
 
-	public static void Main()
+	// Loads the Main scene and runs its first frame.
+	public static void Load()
 	{
 		Host.Scenes["Main"] = MainScene.Build;
 		Host.Load("Main");
 		Host.Frame(1f / 60f);
+	}
+
+	public static void Main()
+	{
+		Load();
 		Console.WriteLine(Help);
 		Print();
 		string line;

@@ -18,9 +18,7 @@ static class Play
 	public static GamePlayManager Load()
 	{
 		Messenger.Cleanup();
-		Host.Scenes["Main"] = MainScene.Build;
-		Host.Load("Main");
-		Host.Frame(1f / 60f);
+		Program.Load();
 		return GamePlayManager.GetInstance();
 	}
 
