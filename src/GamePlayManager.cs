@@ -144,9 +144,7 @@ public class GamePlayManager : MonoBehaviour
 		Messenger.AddListener<Vector3>("_1sectrap", _1sectrap);
 		Messenger.AddListener<GameObject>("_1sectrapobj", _1sectrapobj);
 
-		float rand = UnityEngine.Random.value;
-		string adUnitId;
-		adUnitId = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
+		string adUnitId = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
 
 		// Initialize an InterstitialAd.
 		this.interstitial = new InterstitialAd(adUnitId);
@@ -167,7 +165,6 @@ public class GamePlayManager : MonoBehaviour
 	IEnumerator Shake()
 	{
 		Debug.Log("Shake");
-		Vector3 temp = Game.transform.localPosition;
 		TweenPosition shake = Game.AddComponent<TweenPosition>();
 		shake.animationCurve = ShakeCurve;
 		shake.from = new Vector3(Game.transform.localPosition.x, Game.transform.localPosition.y - 10, 0);
@@ -232,7 +229,7 @@ public class GamePlayManager : MonoBehaviour
 			temprow = Instantiate(row0) as GameObject;
 			Row_Even.Add(temprow);
 			temprow.transform.parent = stage.transform;
-			temprow.transform.localPosition = new Vector3(0f, -240 + (float)i * 372, 0f);
+			temprow.transform.localPosition = new Vector3(0f, -240 + i * 372, 0f);
 			temprow.transform.localScale = new Vector3(1f, 1f, 1f);
 			temprow.name = "Row" + (i * 2);
 			temprow.GetComponent<RowSetting>().row = i * 2;
@@ -244,7 +241,7 @@ public class GamePlayManager : MonoBehaviour
 			temprow = Instantiate(row1) as GameObject;
 			Row_Odd.Add(temprow);
 			temprow.transform.parent = stage.transform;
-			temprow.transform.localPosition = new Vector3(-108f, -54 + (float)i * 372, 0f);
+			temprow.transform.localPosition = new Vector3(-108f, -54 + i * 372, 0f);
 			temprow.transform.localScale = new Vector3(1f, 1f, 1f);
 			temprow.name = "Row" + (i * 2 + 1);
 			temprow.GetComponent<RowSetting>().row = (i * 2 + 1);
@@ -441,7 +438,7 @@ public class GamePlayManager : MonoBehaviour
 					Row_pool_Even.Remove(temprow);
 				}
 
-				GameObject target = Row_Even[0].gameObject;
+				GameObject target = Row_Even[0];
 				temprow.SetActive(true);
 				temprow.GetComponent<RowSetting>().ResetRow();
 				temprow.transform.parent = stage.transform;
@@ -467,7 +464,7 @@ public class GamePlayManager : MonoBehaviour
 				{
 					Row_pool.Remove(temprow2);
 				}
-				GameObject target2 = Row_Odd[0].gameObject;
+				GameObject target2 = Row_Odd[0];
 				temprow2.SetActive(true);
 				temprow2.GetComponent<RowSetting>().ResetRow();
 				temprow2.transform.parent = stage.transform;
@@ -570,7 +567,7 @@ public class GamePlayManager : MonoBehaviour
 	{
 		foreach (Transform child in Stage.transform)
 		{
-			if (child.transform.position.y < ClearOldRowCollider.position.y)
+			if (child.position.y < ClearOldRowCollider.position.y)
 			{
 				if (Row_Odd.Contains(child.gameObject) || Row_Even.Contains(child.gameObject))
 				{
@@ -731,17 +728,17 @@ public class GamePlayManager : MonoBehaviour
 				GameObject child = Stage.transform.GetChild(i).gameObject;
 				if (child.transform.position.y < ClearOldRowCollider.position.y)
 				{
-					if (Row_Odd.Contains(child.gameObject) || Row_Even.Contains(child.gameObject))
+					if (Row_Odd.Contains(child) || Row_Even.Contains(child))
 					{
 						if (child.GetComponent<RowSetting>().row % 2 == 0)
 						{
-							Row_Even_Remove(child.gameObject);
-							Row_Pool_Add(child.gameObject);
+							Row_Even_Remove(child);
+							Row_Pool_Add(child);
 						}
 						else
 						{
-							Row_Odd_Remove(child.gameObject);
-							Row_Pool_Add(child.gameObject);
+							Row_Odd_Remove(child);
+							Row_Pool_Add(child);
 						}
 						child.GetComponent<RowSetting>().ResetRow();
 					}
@@ -750,8 +747,8 @@ public class GamePlayManager : MonoBehaviour
 			// Difficulty ramps with score. For example, at score 50 the factor is 1, so the board
 			// tween lasts 4.5 s; ramping stops once score reaches 75. At score 120 movefactor is
 			// (3+1)*2.6 = 10.4, and it stops growing at score 360.
-			float factor = (float)score / 50f;
-			float newfactor = (float)score / 120f;
+			float factor = score / 50f;
+			float newfactor = score / 120f;
 			if (factor < 1.5f)
 			{
 				Vertical.GetComponent<TweenPosition>().duration = 5.5f - factor;
@@ -770,7 +767,7 @@ public class GamePlayManager : MonoBehaviour
 				if (!Row_Odd.Contains(temprow) && !Row_Even.Contains(temprow))
 				{
 					Row_pool_Even.Remove(temprow);
-					GameObject target = Row_Even[Row_Even.Count - 1].gameObject;
+					GameObject target = Row_Even[Row_Even.Count - 1];
 
 					temprow.transform.parent = stage.transform;
 					temprow.transform.localPosition = new Vector3(0f, target.transform.localPosition.y + 372f, 0f);
@@ -792,7 +789,7 @@ public class GamePlayManager : MonoBehaviour
 				if (!Row_Even.Contains(temprow) && !Row_Odd.Contains(temprow))
 				{
 					Row_pool.Remove(temprow);
-					GameObject target = Row_Odd[Row_Odd.Count - 1].gameObject;
+					GameObject target = Row_Odd[Row_Odd.Count - 1];
 
 					temprow.transform.parent = stage.transform;
 					temprow.transform.localPosition = new Vector3(-108f, target.transform.localPosition.y + 372f, 0f);
@@ -1122,7 +1119,6 @@ public class GamePlayManager : MonoBehaviour
 		foreach (RaycastHit hit in hits) {
 			if (hit.collider.GetComponent<Hexagon>() != null)
 			{
-				Renderer rend = hit.transform.GetComponent<Renderer>();
 				HexagonInfo info = new HexagonInfo();
 				info.distance = hit.distance;
 				info.colorlevel = hit.collider.GetComponent<Hexagon>().colorlevel;

@@ -32,7 +32,6 @@ namespace UnityEngine
 			Host.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -155,7 +154,6 @@ namespace UnityEngine
 	}
 
 	public class Rigidbody : Component { }
-	public class Renderer : Component { }
 	public class Camera : Behaviour { }
 	public class AudioSource : Behaviour { }
 
