@@ -494,16 +494,16 @@ public class GamePlayManager : MonoBehaviour
 		}
 		else
 		{
-			GameObject temprow = Instantiate(CandyRewardText) as GameObject;
-			temprow.SetActive(true);
-			temprow.transform.position = obj.transform.position;
-			temprow.GetComponent<TweenPosition>().from = CandyRewardText.transform.localPosition;
-			temprow.GetComponent<TweenPosition>().to = new Vector3(CandyRewardText.transform.localPosition.x, CandyRewardText.transform.localPosition.y + 200, 0f);
-			temprow.GetComponent<TweenPosition>().ResetToBeginning();
-			temprow.GetComponent<TweenPosition>().enabled = true;
-			temprow.GetComponent<TweenAlpha>().ResetToBeginning();
-			temprow.GetComponent<TweenAlpha>().enabled = true;
-			StartCoroutine(DestroySpareCandyRewardText(temprow));
+			GameObject sparetext = Instantiate(CandyRewardText) as GameObject;
+			sparetext.SetActive(true);
+			sparetext.transform.position = obj.transform.position;
+			sparetext.GetComponent<TweenPosition>().from = CandyRewardText.transform.localPosition;
+			sparetext.GetComponent<TweenPosition>().to = new Vector3(CandyRewardText.transform.localPosition.x, CandyRewardText.transform.localPosition.y + 200, 0f);
+			sparetext.GetComponent<TweenPosition>().ResetToBeginning();
+			sparetext.GetComponent<TweenPosition>().enabled = true;
+			sparetext.GetComponent<TweenAlpha>().ResetToBeginning();
+			sparetext.GetComponent<TweenAlpha>().enabled = true;
+			StartCoroutine(DestroySpareCandyRewardText(sparetext));
 		}
 	}
 
@@ -1226,10 +1226,10 @@ public class GamePlayManager : MonoBehaviour
 
 	void TrapLose()
 	{
-		StartCoroutine(TrapLosee());
+		StartCoroutine(TrapLosing());
 	}
 
-	IEnumerator TrapLosee()
+	IEnumerator TrapLosing()
 	{
 		yield return new WaitForSeconds(0.2f);
 		Lose();
@@ -1399,9 +1399,9 @@ public class GamePlayManager : MonoBehaviour
 		}
 	}
 
-	void Collide(HexagonInfo colorlevel)
+	void Collide(HexagonInfo info)
 	{
-		collidelist.Add(colorlevel);
+		collidelist.Add(info);
 
 	}
 
